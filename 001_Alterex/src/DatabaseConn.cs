@@ -106,7 +106,7 @@ namespace Alterex
         {
             get
             {
-                var path = "";
+                var path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "alterex.db3");
                 return path;
             }
         }

@@ -19,7 +19,7 @@ namespace Alterex
 
 		public static bool ValidateSocialSecNumber(string socialSecNumber)
 		{
-			var regEx = new Regex(@"^\[0-9]$");
+			var regEx = new Regex(@"^[0-9]+$");
 
 			return regEx.IsMatch(socialSecNumber);
 		}
