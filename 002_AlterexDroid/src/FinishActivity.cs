@@ -84,7 +84,7 @@ namespace Alterex.Droid
 
             if (practiceModel.imageData != null)
             {
-                if (practiceModel.isLinkImageData() == PracticeImageDataType.LINK)
+                if (practiceModel.isLinkImageData() == PracticeImageDataType.Link)
                 {
                     Console.WriteLine("ImageLink : " + practiceModel.imageData);
                     Utils.showProgress(this);
@@ -97,7 +97,7 @@ namespace Alterex.Droid
                     {
                     });
                 }
-                else if (practiceModel.isLinkImageData() == PracticeImageDataType.BASE64)
+                else if (practiceModel.isLinkImageData() == PracticeImageDataType.Base64)
                 {
                     imgPhoto.SetImageBitmap(GlobalDroid.Base64ToBitmap(practiceModel.imageData));
                 }

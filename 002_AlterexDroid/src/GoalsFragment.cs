@@ -5,7 +5,6 @@ using Android.OS;
 using AndroidX.Fragment.App;
 using Android.Views;
 using Android.Widget;
-using AlterexAPI;
 using System.Collections.Generic;
 using Square.Picasso;
 using Refractored.Controls;

@@ -11,7 +11,6 @@ using Android.App;
 using System.Linq;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.Views.Animations;
 
 namespace Alterex.Droid
 {
@@ -439,10 +438,10 @@ namespace Alterex.Droid
             // selCourseIndex indexes courseTypeList directly, so that list must contain at least
             // three entries in tab order.
             var curCourse = (this.context.Application as MyApp).courseTypeList[selCourseIndex];
-            var disThisWeek = this.dataModel.distanceList.Find(x => x.courseTypeId == curCourse.CourseTypeLookupId && x.dateMode == HomeDateMode.THIS_WEEK);
-            var disLastWeek = this.dataModel.distanceList.Find(x => x.courseTypeId == curCourse.CourseTypeLookupId && x.dateMode == HomeDateMode.LAST_WEEK);
-            var disThisMonth = this.dataModel.distanceList.Find(x => x.courseTypeId == curCourse.CourseTypeLookupId && x.dateMode == HomeDateMode.THIS_MONTH);
-            var disLastMonth = this.dataModel.distanceList.Find(x => x.courseTypeId == curCourse.CourseTypeLookupId && x.dateMode == HomeDateMode.LAST_MONTH);
+            var disThisWeek = this.dataModel.distanceList.Find(x => x.courseTypeId == curCourse.CourseTypeLookupId && x.dateMode == HomeDateMode.ThisWeek);
+            var disLastWeek = this.dataModel.distanceList.Find(x => x.courseTypeId == curCourse.CourseTypeLookupId && x.dateMode == HomeDateMode.LastWeek);
+            var disThisMonth = this.dataModel.distanceList.Find(x => x.courseTypeId == curCourse.CourseTypeLookupId && x.dateMode == HomeDateMode.ThisMonth);
+            var disLastMonth = this.dataModel.distanceList.Find(x => x.courseTypeId == curCourse.CourseTypeLookupId && x.dateMode == HomeDateMode.LastMonth);
 
             var thisWeek = (float)0;
             var lastWeek = (float)0;

@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using Android.Graphics.Drawables;
 using Android.Graphics;
-using AlteRex;
 using Plugin.Permissions;
 using Android.Provider;
 using AndroidX.RecyclerView.Widget;

@@ -87,7 +87,7 @@ namespace Alterex.Droid
 		{
             if (isValidAllFields())
             {
-                if (Reachability.isNetworkAvailable(this)) {
+                if (Utils.isNetworkAvailable(this)) {
                     Utils.showProgress (this);
                     var response = await API.signup(tfEmail.Text, tfPwd.Text, tfFname.Text, tfLname.Text);
                     Utils.hideProgress ();

@@ -11,7 +11,6 @@ using Android.Database;
 using Android.Provider;
 using AndroidHUD;
 using Org.Json;
-using Android.Media;
 
 namespace Alterex.Droid
 {

@@ -27,7 +27,7 @@ namespace MonkeyCache.SQLite
 
         Barrel()
         {
-            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ApplicationId);
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), ApplicationId);
             Directory.CreateDirectory(folder);
             db = new SQLiteConnection(Path.Combine(folder, "Barrel.sqlite"));
             db.CreateTable<Banana>();

@@ -1,0 +1,10 @@
+using Android.App;
+using Android.Content.PM;
+
+namespace Alterex.Droid
+{
+    [Activity(Label = "ProfileMenuActivity", ScreenOrientation = ScreenOrientation.Portrait, Theme = "@style/Theme.AppCompat.Light.NoActionBar.FullScreen")]
+    public class ProfileMenuActivity : BaseActivity
+    {
+    }
+}

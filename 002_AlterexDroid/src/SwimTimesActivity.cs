@@ -1,0 +1,10 @@
+using Android.App;
+using Android.Content.PM;
+
+namespace Alterex.Droid
+{
+    [Activity(Label = "SwimTimesActivity", ScreenOrientation = ScreenOrientation.Portrait, Theme = "@style/Theme.AppCompat.Light.NoActionBar.FullScreen")]
+    public class SwimTimesActivity : BaseActivity
+    {
+    }
+}
