@@ -207,7 +207,7 @@ namespace Android.App
                     Tap(Find(Arg(1)));
                     break;
                 case "type":
-                    var field = (TextView)Find(Arg(1));
+                    var field = Find(Arg(1)) as EditText ?? throw new ArgumentException(Arg(1) + " takes no typing");
                     if (field.Enabled)
                     {
                         Focused = field;
@@ -279,16 +279,16 @@ namespace Android.App
         }
 
         /// <summary>
-        /// A tap goes to the view, or to the nearest clickable view holding it; a disabled view
-        /// takes it and does nothing.
+        /// A tap goes to the view if it is clickable, else to the first clickable view it holds
+        /// (what a finger on it meets), else to the nearest clickable view holding it; a disabled
+        /// view takes it and does nothing.
         /// </summary>
         void Tap(View view)
         {
             if (view is EditText)
                 Focused = view;
-            var target = view;
-            while (target != null && !target.Clickable && target.Enabled)
-                target = target.Parent;
+            var target = view.Clickable ? view : Visible(view).FirstOrDefault(v => v.Clickable);
+            for (target ??= view; target != null && !target.Clickable && target.Enabled; target = target.Parent) { }
             if (view.Enabled && target?.Enabled == true)
                 target.PerformClick();
         }
