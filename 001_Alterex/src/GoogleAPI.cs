@@ -55,13 +55,18 @@ namespace Alterex
     public static class GoogleAPI
     {
         /// <summary>
+        /// Scheme and host of the geocoding service, without a trailing slash.
+        /// </summary>
+        public static string Host = "http://maps.googleapis.com";
+
+        /// <summary>
         /// Return the geometry information(latitude, logitude) from City and State information
         /// </summary>
         public static async Task<GeoCodeResponse> GetCoordinateFromCitySate(string City, string State)
         {
             // City and State are concatenated into the query as given, with "%20" between them,
             // and are not URL-encoded here.
-            string url = "http://maps.googleapis.com/maps/api/geocode/json?address=" + City + "%20" + State + "&sensor=false";
+            string url = Host + "/maps/api/geocode/json?address=" + City + "%20" + State + "&sensor=false";
             try
             {
                 // This uses the app's shared HttpClient instance. The response status code is not
