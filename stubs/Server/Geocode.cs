@@ -25,7 +25,8 @@ public static class Geocode
     {
         var wanted = Plain(address);
         var hits = Cities.Where(c => wanted == Plain(c.city + " " + c.code) || wanted == Plain(c.city + " " + c.state)).ToList();
-        object Box(double lat, double lng, double d) => new { northeast = new { lat = lat + d, lng = lng + d }, southwest = new { lat = lat - d, lng = lng - d } };
+        object Corner(double lat, double lng) => new { lat = Math.Round(lat, 4), lng = Math.Round(lng, 4) };
+        object Box(double lat, double lng, double d) => new { northeast = Corner(lat + d, lng + d), southwest = Corner(lat - d, lng - d) };
         var results = hits.Select(c => new
         {
             formatted_address = $"{c.city}, {c.code}, USA",
