@@ -48,6 +48,11 @@ namespace Alterex.Tests
             return model;
         }
 
+        /// <summary>
+        /// The week chart's column of a day: Sunday is 1.
+        /// </summary>
+        static int Column(DateTime day) => (int)day.DayOfWeek + 1;
+
         [Fact]
         public void Home_ShowsTotalsPerCourseAndPagesTheWeekChart()
         {
@@ -59,13 +64,13 @@ namespace Alterex.Tests
             Practice(db, today.AddDays(-7), 1, 3, 100);
 
             var home = phone.Do("start TabActivity");
-            Phone.Shows(home, "tvThisVal \"400\"", "tvLastVal \"300\"", "tvDate1 \"" + today.ToString("MM/dd/yy") + "\"", "    TextView \"400\"", "    TextView \"100\"");
+            Phone.Shows(home, "tvThisVal \"400\"", "tvLastVal \"300\"", "tvDate" + Column(today) + " \"" + today.ToString("MM/dd/yy") + "\"", "    TextView \"400\"", "    TextView \"100\"");
             Assert.Contains("tvThisVal \"100\"", phone.Do("tap rlCourseSCM"));
             var monthly = phone.Do("tap rlMonthly");
             Phone.Shows(monthly, "tvThisTitle \"This month\"", "tvThisVal \"100\"");
 
             var lastWeek = phone.Do("swipe rlRecent right");
-            Phone.Shows(lastWeek, "tvDate1 \"" + today.AddDays(-7).ToString("MM/dd/yy") + "\"", "    TextView \"300\"");
+            Phone.Shows(lastWeek, "tvDate" + Column(today) + " \"" + today.AddDays(-7).ToString("MM/dd/yy") + "\"", "    TextView \"300\"");
             Assert.DoesNotContain("    TextView \"400\"", lastWeek);
             Assert.Contains("    TextView \"400\"", phone.Do("swipe rlRecent left"));
         }
@@ -80,9 +85,9 @@ namespace Alterex.Tests
             db.Insert_PracticeModel(open);
             MyApp App() => (MyApp)Android.App.Application.Context;
 
-            phone.Do("start TabActivity", "tap llstView1");
+            phone.Do("start TabActivity", "tap llstView" + Column(DateTime.Today));
             Assert.Equal(finished.practice_id, App().tempPracticeModel.practice_id);
-            var rows = phone.Do("back", "back", "tap rl_tab3");
+            var rows = phone.Do("back", "tap rl_tab3");
             Assert.Contains("tvTime \"18:00\"", rows);
             phone.Do("tap llRowBack#0");
             Assert.Equal((open.practice_id, false), (App().tempPracticeModel.practice_id, App().tempPracticeModel.isFinished));
