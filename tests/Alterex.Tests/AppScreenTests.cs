@@ -81,7 +81,7 @@ namespace Alterex.Tests
             var phone = new Phone();
             var db = phone.Db;
             var finished = Practice(db, DateTime.Today, 1, 4, 100);
-            var open = new PracticeModel { practice_dateString = DateTime.Today.ToString("yyyy-MM-dd HH:mm:ss"), practice_time = "18:00", CourseTypeLookupId = 1 };
+            var open = new PracticeModel { practice_dateString = DateTime.Today.ToString("yyyy-MM-dd HH:mm:ss"), practice_time = "18:00", CourseTypeLookupId = 1, createdAtString = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") };
             db.Insert_PracticeModel(open);
             MyApp App() => (MyApp)Android.App.Application.Context;
 
