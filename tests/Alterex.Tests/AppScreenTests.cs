@@ -9,24 +9,37 @@ namespace Alterex.Tests
     public class AppScreenTests
     {
         [Fact]
-        public void Signup_ChecksEachFieldThenSignsUpOfflineAndOpensLogin()
+        public void Signup_ChecksEachFieldThenSignsUpOnTheServerAndOpensLogin()
         {
+            LocalServer.EnsureStarted();
             var phone = new Phone();
             phone.Do("start SignupActivity");
             Assert.Contains("-- toast: Enter first name", phone.Do("tap btn_signup"));
             Assert.Contains("-- toast: Enter last name", phone.Do("type tf_fname ana", "tap btn_signup"));
             Assert.Contains("-- toast: Enter email", phone.Do("type tf_lname Diaz", "tap btn_signup"));
-            Assert.Contains("-- toast: Enter password", phone.Do("type tf_email ana@pool.org", "tap btn_signup"));
+            Assert.Contains("-- toast: Enter password", phone.Do("type tf_email " + Email, "tap btn_signup"));
             Assert.Contains("-- toast: Enter confirm password", phone.Do("type tf_pwd secret1", "tap btn_signup"));
             Assert.Contains("-- toast: Enter current password correctly", phone.Do("type tf_confirm_pwd secret2", "tap btn_signup"));
 
-            var screen = phone.Do("network off", "type tf_confirm_pwd secret1", "tap btn_signup");
+            Assert.StartsWith("== LoginActivity ==", phone.Do("type tf_confirm_pwd secret1", "tap btn_signup"));
+            var user = LocalServer.Store.UserByEmail(Email);
+            Assert.Equal(("ana", user.id, user.id), (GLocalDroid.UserFirstName, GLocalDroid.UserId, ((MyApp)Android.App.Application.Context).curUser.id));
+            Assert.True(GLocalDroid.isSignedUp);
+            Assert.Contains("-- toast: This email is already registered", phone.Do("back", "tap btn_signup"));
+        }
+
+        [Fact]
+        public void Signup_OfflineKeepsTheCredentialsAndOpensLogin()
+        {
+            var phone = new Phone();
+            var screen = phone.Do("network off", "start SignupActivity", "type tf_fname ana", "type tf_lname Diaz", "type tf_email ana@pool.org", "type tf_pwd secret1", "type tf_confirm_pwd secret1", "tap btn_signup");
             Assert.StartsWith("== LoginActivity ==", screen);
             Assert.True(GLocalDroid.isSignedUp);
-            Assert.Equal(("ana", "ana@pool.org", "secret1"), (GLocalDroid.UserFirstName, GLocalDroid.UserEmail, GLocalDroid.UserPassword));
-            Assert.StartsWith("== SignupActivity ==", phone.Do("back"));
-            Assert.StartsWith("== SignupActivity ==", phone.Do("back"));
+            Assert.Equal(("ana", "ana@pool.org", "secret1", 0), (GLocalDroid.UserFirstName, GLocalDroid.UserEmail, GLocalDroid.UserPassword, GLocalDroid.UserId));
+            Assert.StartsWith("== SignupActivity ==", phone.Do("back", "back"));
         }
+
+        static readonly string Email = Guid.NewGuid().ToString("N") + "@pool.org";
 
         [Fact]
         public void Tabs_SwitchFragmentAndHighlight()
