@@ -259,10 +259,10 @@ namespace Alterex.Droid
     }
     class LapsFinishSourceAdapter : RecyclerView.Adapter
     {
-        FinishActivity context;
+        BaseActivity context;
         List<PracticeLapModel> data;
         public EventHandler<PracticeLapModel> didSelectRow;
-        public LapsFinishSourceAdapter(FinishActivity context, List<PracticeLapModel> data)
+        public LapsFinishSourceAdapter(BaseActivity context, List<PracticeLapModel> data)
         {
             this.context = context;
             setSource(data);
