@@ -85,11 +85,11 @@ namespace Alterex.Tests
             db.Insert_PracticeModel(open);
             MyApp App() => (MyApp)Android.App.Application.Context;
 
-            phone.Do("start TabActivity", "tap llstView" + Column(DateTime.Today));
+            Assert.StartsWith("== FinishActivity ==", phone.Do("start TabActivity", "tap llstView" + Column(DateTime.Today)));
             Assert.Equal(finished.practice_id, App().tempPracticeModel.practice_id);
             var rows = phone.Do("back", "tap rl_tab3");
             Assert.Contains("tvTime \"18:00\"", rows);
-            phone.Do("tap llRowBack#0");
+            Assert.StartsWith("== PracticeSetTimeActivity ==", phone.Do("tap llRowBack#0"));
             Assert.Equal((open.practice_id, false), (App().tempPracticeModel.practice_id, App().tempPracticeModel.isFinished));
         }
 
