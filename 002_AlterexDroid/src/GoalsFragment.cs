@@ -17,7 +17,7 @@ namespace Alterex.Droid
     /// </summary>
     public class GoalsFragment: AndroidX.Fragment.App.Fragment
     {
-        public TabActivity context;
+        public BaseActivity context;
         CircleImageView imgProfile;
         TextView tvUserName;
         TextView tvTeamName;
@@ -46,7 +46,7 @@ namespace Alterex.Droid
         readonly int REQ_CODE_ADD_GOAL = 101;
         readonly int REQ_CODE_UPDATE_GOAL = 102;
 
-        public GoalsFragment(TabActivity context)
+        public GoalsFragment(BaseActivity context)
         {
             this.context = context;
         }
@@ -232,6 +232,7 @@ namespace Alterex.Droid
         private void LlPlusBtn_Click(object sender, EventArgs e)
         {
             Intent intent = new Intent(context, typeof(AddGoalActivity));
+            intent.PutExtra("selCourseIndex", selCourseIndex);
             StartActivityForResult(intent, REQ_CODE_ADD_GOAL);
         }
 
