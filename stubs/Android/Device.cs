@@ -330,7 +330,7 @@ namespace Android.App
                 return;
             var line = view.Id != 0 ? " " + NameOf(view.Id) : "";
             if (view is Spinner spinner)
-                line += " \"" + (spinner.GetChildAt(0) as TextView)?.Text + "\" {" + string.Join("|", spinner.Options) + "}";
+                line += " \"" + (spinner.ChildCount > 0 ? spinner.GetChildAt(0) as TextView : null)?.Text + "\" {" + string.Join("|", spinner.Options) + "}";
             else if (view is TextView text)
                 line += text.Text.Length > 0 ? " \"" + text.Text + "\"" : text.Hint != null ? " (" + text.Hint + ")" : "";
             else if (view is ImageView image)
