@@ -12,7 +12,7 @@ using Refractored.Controls;
 namespace Alterex.Droid
 {
     /// <summary>
-    /// Goal times per course; the hosting TabActivity is passed in and supplies the application,
+    /// Goal times per course; the hosting activity is passed in and supplies the application,
     /// drawables and dialogs.
     /// </summary>
     public class GoalsFragment: AndroidX.Fragment.App.Fragment

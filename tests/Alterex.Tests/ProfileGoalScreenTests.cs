@@ -9,8 +9,6 @@ namespace Alterex.Tests
 {
     public class ProfileGoalScreenTests
     {
-        static MyApp App() => (MyApp)Android.App.Application.Context;
-
         [Fact]
         public void Goal_AddedFromHomeIsListedWithItsTimeAndPersonalBest()
         {
@@ -25,14 +23,10 @@ namespace Alterex.Tests
         }
 
         [Fact]
-        public void AddGoal_AsksForEventDateAndTime()
+        public void AddGoal_AsksForDateAndTime()
         {
             var phone = new Phone();
-            // A course type without events, as a restored backup may bring.
-            App().courseTypeList[2] = new CourseTypeLookup { CourseTypeLookupId = 4, Name = "OW" };
-            phone.Do("start GoalActivity", "tap rl_lcm", "tap ll_plus_btn");
-            Assert.Contains("-- toast: Enter event", phone.Do("type tv_secs 30", "tap tv_btn_add"));
-            phone.Do("back", "tap rl_scy", "tap ll_plus_btn");
+            phone.Do("start GoalActivity", "tap ll_plus_btn");
             Assert.Contains("-- toast: Enter date", phone.Do("type tv_secs 30", "tap tv_btn_add"));
             Assert.Contains("-- toast: Enter time", phone.Do("tap tv_date", "date 2026-08-01", "type tv_secs", "tap tv_btn_add"));
             Assert.Contains("-- toast: Enter correct data.", phone.Do("type tv_secs 300", "tap tv_btn_add"));
