@@ -27,7 +27,6 @@ namespace AndroidX.Fragment.App
         public virtual void OnCreate(Bundle savedInstanceState) { }
         public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
         public virtual void OnResume() { }
-        public virtual void OnPause() { }
         public virtual void OnActivityResult(int requestCode, int resultCode, Intent data) { }
 
         public void StartActivity(Intent intent) => Device.Current.Launch(intent, null, -1);
@@ -56,11 +55,7 @@ namespace AndroidX.Fragment.App
         {
             var container = activity.FindViewById<ViewGroup>(containerViewId);
             if (Added.TryGetValue(containerViewId, out var old))
-            {
-                if (activity.Resumed)
-                    old.OnPause();
                 container.RemoveView(old.View);
-            }
             fragment.Activity = activity;
             fragment.OnCreate(null);
             fragment.View = fragment.OnCreateView(LayoutInflater.From(activity), container, null);
@@ -119,8 +114,6 @@ namespace AndroidX.RecyclerView.Widget
         public RecyclerView(Context context) : base(context) { }
 
         public void SetLayoutManager(LayoutManager layout) { }
-
-        public Adapter GetAdapter() => adapter;
 
         public void SetAdapter(Adapter adapter)
         {

@@ -53,8 +53,6 @@ namespace Android.App
 
         protected internal virtual void OnCreate(Bundle savedInstanceState) { }
         protected internal virtual void OnResume() { }
-        protected internal virtual void OnPause() { }
-        protected internal virtual void OnDestroy() { }
         protected internal virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
 
         public virtual void OnBackPressed() => Finish();

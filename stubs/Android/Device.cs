@@ -101,8 +101,8 @@ namespace Android.App
         internal void Launch(Intent intent, object requester, int requestCode) => Post(() =>
         {
             var top = Top;
-            if (top?.Resumed == true)
-                Pause(top);
+            if (top != null)
+                top.Resumed = false;
             if (intent.Component == null)
             {
                 request = (intent, top, requester, requestCode);
@@ -122,9 +122,7 @@ namespace Android.App
         {
             if (!Stack.Contains(activity))
                 return;
-            if (activity.Resumed)
-                Pause(activity);
-            activity.OnDestroy();
+            activity.Resumed = false;
             Stack.Remove(activity);
             Dialogs.RemoveAll(d => d.Context == activity);
             if (activity.RequestCode >= 0)
@@ -149,14 +147,6 @@ namespace Android.App
             activity.OnResume();
             foreach (var fragment in Fragments(activity))
                 fragment.OnResume();
-        }
-
-        static void Pause(Activity activity)
-        {
-            foreach (var fragment in Fragments(activity))
-                fragment.OnPause();
-            activity.OnPause();
-            activity.Resumed = false;
         }
 
         void Answer(Result result, Intent data)

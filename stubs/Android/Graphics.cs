@@ -7,13 +7,12 @@ namespace Android.Graphics
 {
     public struct Color
     {
-        public Color(int argb) { ToArgb = argb; }
+        readonly int argb;
 
-        public int ToArgb { get; }
+        Color(int argb) { this.argb = argb; }
 
         public static Color White => new Color(unchecked((int)0xFFFFFFFF));
         public static Color Black => new Color(unchecked((int)0xFF000000));
-        public static Color Transparent => new Color(0);
 
         /// <summary>
         /// "#RRGGBB" or "#AARRGGBB".
@@ -23,8 +22,6 @@ namespace Android.Graphics
             var value = Convert.ToUInt32(colorString.TrimStart('#'), 16);
             return new Color(unchecked((int)(colorString.Length == 7 ? value | 0xFF000000 : value)));
         }
-
-        public override string ToString() => "#" + ToArgb.ToString("X8");
     }
 
     public class Matrix : Java.Lang.Object
@@ -124,8 +121,6 @@ namespace Android.Graphics.Drawables
 
     public class ColorDrawable : Drawable
     {
-        public ColorDrawable(Color color) { Color = color; }
-
-        public Color Color { get; }
+        public ColorDrawable(Color color) { }
     }
 }

@@ -53,12 +53,6 @@ namespace Android.Views
             return click != null;
         }
 
-        public bool RequestFocus()
-        {
-            Android.App.Device.Current.Focused = this;
-            return true;
-        }
-
         public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
 
         public void SetOnTouchListener(IOnTouchListener l) => touchListener = l;
@@ -121,14 +115,7 @@ namespace Android.Views
             public const int MatchParent = -1;
             public const int WrapContent = -2;
 
-            public LayoutParams(int width, int height)
-            {
-                Width = width;
-                Height = height;
-            }
-
-            public int Width { get; set; }
-            public int Height { get; set; }
+            public LayoutParams(int width, int height) { }
         }
 
         public class MarginLayoutParams : LayoutParams
@@ -152,10 +139,8 @@ namespace Android.Views
     {
         static readonly Dictionary<string, Type> Tags = new Dictionary<string, Type>
         {
-            ["View"] = typeof(View),
             ["TextView"] = typeof(TextView),
             ["EditText"] = typeof(EditText),
-            ["Button"] = typeof(Button),
             ["ImageView"] = typeof(ImageView),
             ["LinearLayout"] = typeof(LinearLayout),
             ["RelativeLayout"] = typeof(RelativeLayout),

@@ -35,19 +35,15 @@ namespace Android.Widget
         public string Hint { get; set; }
         public float TextSize { get; set; }
         public GravityFlags Gravity { get; set; }
-        public int CurrentTextColor { get; private set; }
-
-        public void SetTextColor(Color color) => CurrentTextColor = color.ToArgb;
+        /// <summary>
+        /// The device's screen shows no colours.
+        /// </summary>
+        public void SetTextColor(Color color) { }
     }
 
     public class EditText : TextView
     {
         public EditText(Context context) : base(context) { }
-    }
-
-    public class Button : TextView
-    {
-        public Button(Context context) : base(context) { }
     }
 
     public class ImageView : View
