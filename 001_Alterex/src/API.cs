@@ -253,7 +253,7 @@ namespace Alterex
                 var content = new FormUrlEncodedContent(values);
                 var response = await httpClient.PostAsync(link, content);
                 var data = await response.Content.ReadAsStringAsync();
-                var a = JsonConvert.DeserializeObject<DownloadResponse>(data.Replace("\\",""));
+                var a = JsonConvert.DeserializeObject<DownloadResponse>(data);
                 return a;
             }
             catch (Exception e)
@@ -352,7 +352,8 @@ namespace Alterex
                 if (coachUser == null)
                 {
                     coachUser = JsonConvert.DeserializeObject<CoachProfileResponse>(await HttpClientSingleton.GetInstance.GetStringAsync(link));
-                    Barrel.Current.Add<CoachProfileResponse>(key: link, data: coachUser, expireIn: CACHE_EXPIRY);
+                    if (coachUser.status == 1)
+                        Barrel.Current.Add<CoachProfileResponse>(key: link, data: coachUser, expireIn: CACHE_EXPIRY);
                 }
                 return coachUser;
             }
@@ -382,7 +383,8 @@ namespace Alterex
                 if (user == null)
                 {
                     user = JsonConvert.DeserializeObject<ProfileResponse>(await HttpClientSingleton.GetInstance.GetStringAsync(link));
-                    Barrel.Current.Add<ProfileResponse>(key: link, data: user, expireIn: CACHE_EXPIRY);
+                    if (user.status == 1)
+                        Barrel.Current.Add<ProfileResponse>(key: link, data: user, expireIn: CACHE_EXPIRY);
                 }
                 return user;
             }
@@ -856,8 +858,9 @@ namespace Alterex
                 var httpClient = HttpClientSingleton.GetInstance;
                 var content = new FormUrlEncodedContent(values);
                 var response = await httpClient.PostAsync(link, content);
-                var a = JsonConvert.DeserializeObject<string>((JsonConvert.DeserializeObject<NormalResponse>(await response.Content.ReadAsStringAsync())).data);
-                return true;
+                var res = JsonConvert.DeserializeObject<NormalResponse>(await response.Content.ReadAsStringAsync());
+                var a = JsonConvert.DeserializeObject<string>(res.data);
+                return res.status == 1;
             }
             catch (Exception e)
             {

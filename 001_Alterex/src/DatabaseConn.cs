@@ -98,7 +98,7 @@ namespace Alterex
             }
             catch (SQLiteException ex)
             {
-
+                throw;
             }
         }
 
@@ -124,7 +124,7 @@ namespace Alterex
             }
             catch (Exception e)
             {
-                this.conn.Commit();
+                this.conn.Rollback();
                 return 0;
             }
         }
@@ -142,7 +142,7 @@ namespace Alterex
             }
             catch (Exception e)
             {
-                this.conn.Commit();
+                this.conn.Rollback();
                 return 0;
             }
         }

@@ -57,7 +57,7 @@ namespace Alterex
 
             AddSetList = "Añadir lista de conjuntos";
             AccountInformation = "Información de la cuenta";
-            Account = "Auenta";
+            Account = "Cuenta";
             EditProfile = "Editar perfil";
             BackupDownload = "Copia de seguridad / descarga";
             SocialSettings = "Ajustes sociales";
@@ -226,7 +226,7 @@ namespace Alterex
             Stroke = "Carrera";
             // The value is the exact text shown for this field. Nothing checks or translates it at
             // run time.
-            SelectStroke = "StrokeSeleccione el golpe";
+            SelectStroke = "Seleccione el golpe";
             FromCourse = "Por supuesto";
             ToCourse = "Cursar";
             Distance = "Distancia";
@@ -241,8 +241,10 @@ namespace Alterex
 
             Connecting = "Conectando";
             ConnectingTo = "conectado a";
-            
-            
+            RenameClock = "Cambiar nombre del reloj";
+            RenameClockMessage = "Puede cambiar el nombre de los relojes para administrarlos fácilmente. ¡El nombre del reloj debe ser alfanumérico!";
+
+
             Message = "Mensaje";
             Find = "Encontrar";
 

@@ -77,24 +77,13 @@ public static class Backup
     }
 
     // One INSERT statement of the rows (their columns in order of first appearance, NULL where a
-    // row lacks one); "" for no rows. A quoted literal's '"', '\' and control characters become
-    // '||char(n)||' so that the JSON reply needs no backslash.
+    // row lacks one), each literal as it was uploaded; "" for no rows.
     public static string Render(string table, List<OrderedDictionary<string, string>> rows)
     {
         if (rows.Count == 0)
             return "";
         var cols = rows.SelectMany(r => r.Keys).Distinct().ToList();
-        var tuples = rows.Select(r => "(" + string.Join(", ", cols.Select(c => Plain(r.GetValueOrDefault(c) ?? "NULL"))) + ")");
+        var tuples = rows.Select(r => "(" + string.Join(", ", cols.Select(c => r.GetValueOrDefault(c) ?? "NULL")) + ")");
         return $"INSERT INTO {table} ({string.Join(", ", cols)}) VALUES {string.Join(", ", tuples)}";
-    }
-
-    static string Plain(string literal)
-    {
-        if (!literal.StartsWith("'"))
-            return literal;
-        var sb = new StringBuilder();
-        foreach (char c in literal)
-            sb.Append(c == '"' || c == '\\' || c < ' ' ? $"'||char({(int)c})||'" : c.ToString());
-        return sb.ToString();
     }
 }

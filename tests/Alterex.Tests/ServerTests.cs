@@ -102,7 +102,7 @@ namespace Alterex.Tests
         {
             var user = await NewUser();
             var query = "INSERT INTO Event (EventId, CourseLookupId, dateString, Time, Type) VALUES (1, 1, '2026-01-01 00:00:00', 61000, '100 Free'),"
-                + " (2, 1, '2026-01-02 00:00:00', 30000, 'Coach''s \"Mile\", (open)'), (3, 2, '2026-01-03 00:00:00', 90000, '200 IM')";
+                + " (2, 1, '2026-01-02 00:00:00', 30000, 'Coach''s \"Mile\",\n(open)'), (3, 2, '2026-01-03 00:00:00', 90000, '200 IM')";
             var up = await API.uploadData(user.id, query, "Event");
             Assert.Equal((1, true, 3), (up.status, up.data.ret, up.data.rows));
             Assert.Equal(0, (await API.uploadData(user.id, "DELETE FROM Event", "Event")).status);
@@ -120,7 +120,7 @@ namespace Alterex.Tests
             Assert.Equal(new[] { 2, 1 }, imported);
             var events = conn.Get_EventList();
             Assert.Equal(new[] { 1, 2, 3 }, events.Select(e => e.EventId));
-            Assert.Equal("Coach's \"Mile\", (open)", events[1].Type);
+            Assert.Equal("Coach's \"Mile\",\n(open)", events[1].Type);
         }
 
         [Fact]

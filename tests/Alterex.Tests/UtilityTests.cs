@@ -56,6 +56,7 @@ namespace Alterex.Tests
             Assert.Same(NLString.curLang, NLString.curLang);
             Assert.IsType<Es>(NLString.curLang);
             Assert.NotEqual(new En().Home, NLString.curLang.Home);
+            Assert.All(typeof(LangLib).GetFields(), f => Assert.True(f.GetValue(new En()) == null || f.GetValue(NLString.curLang) != null, f.Name));
             NLString.CurrentLangCode = "fr";
             Assert.IsType<En>(NLString.curLang);
             NLString.CurrentLangCode = "en";
