@@ -23,6 +23,12 @@ namespace Alterex.Droid
 
         private BankingInfoAdapter bankingAdapter;
 
+        // The system re-creates a restored fragment through this constructor; its host is then
+        // the activity it is attached to.
+        public AcctFragment()
+        {
+        }
+
         public AcctFragment(CoachTabActivity context)
         {
             this.context = context;
@@ -31,6 +37,7 @@ namespace Alterex.Droid
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            context = context ?? (CoachTabActivity)Activity;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

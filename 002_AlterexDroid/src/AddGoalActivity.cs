@@ -91,7 +91,11 @@ namespace Alterex.Droid
             var min = GlobalDroid.isValidString(tvMins.Text) ? tvMins.Text : "0";
             var sec = GlobalDroid.isValidString(tvSecs.Text) ? tvSecs.Text : "0";
             var msec = GlobalDroid.isValidString(tvMSecs.Text) ? tvMSecs.Text : "0";
-            var time = GlobalDroid.timeSecsFrom(int.Parse(min), int.Parse(sec), int.Parse(msec) * 10);
+            if (!int.TryParse(min, out var mins) || !int.TryParse(sec, out var secs) || !int.TryParse(msec, out var msecs)) {
+                Toast.MakeText(this, NLString.curLang.EnterCorrectData, ToastLength.Short).Show();
+                return;
+            }
+            var time = GlobalDroid.timeSecsFrom(mins, secs, msecs * 10);
 
             var goal = new GoalModel(EventNameList[spEvent.SelectedItemPosition], time, selDate, DateTime.Now, curCourse.CourseTypeLookupId);
             if (oldGoal != null)

@@ -67,7 +67,7 @@ namespace Alterex.Droid
                 builder.SetTitle(title);
                 builder.SetMessage(message);
                 builder.SetPositiveButton("OK", (sender, args) => tcs.TrySetResult(true));
-                builder.Show();
+                builder.Show().DismissEvent += (sender, args) => tcs.TrySetResult(false);
             }
             return tcs.Task;
         }

@@ -17,6 +17,12 @@ namespace Alterex.Droid
         ClockLapsAdapter adapter;
         List<PracticeLapModel> laps = new List<PracticeLapModel>();
 
+        // The system re-creates a restored fragment through this constructor; its host is then
+        // the activity it is attached to.
+        public ClockFragment()
+        {
+        }
+
         public ClockFragment(TabActivity context)
         {
             this.context = context;
@@ -24,6 +30,7 @@ namespace Alterex.Droid
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
+            context = context ?? (TabActivity)Activity;
             var view = inflater.Inflate(Resource.Layout.fragment_clock, container, false);
             btnStart = view.FindViewById<TextView>(Resource.Id.btnStart);
             btnStart.Click += BtnStart_Click;

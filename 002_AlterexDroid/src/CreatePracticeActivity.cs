@@ -88,11 +88,16 @@ namespace Alterex.Droid
             }
             var min = GlobalDroid.isValidString(etMin.Text) ? etMin.Text : "0";
             var sec = GlobalDroid.isValidString(etSec.Text) ? etSec.Text : "0";
+            if (!int.TryParse(etRep.Text, out var rep) || !int.TryParse(min, out var mins) || !int.TryParse(sec, out var secs))
+            {
+                showToast(NLString.curLang.EnterCorrectData);
+                return;
+            }
             laps.Add(new PracticeLapModel
             {
-                rep = int.Parse(etRep.Text),
+                rep = rep,
                 distance = float.Parse(DatabaseConn.StrokeDistanceList[spDistance.SelectedItemPosition]),
-                interval = int.Parse(min) * 60 + int.Parse(sec),
+                interval = mins * 60 + secs,
                 energy_zone = DatabaseConn.EnergyZoneList[spEnergyZone.SelectedItemPosition],
                 description = etDesc.Text
             });

@@ -92,9 +92,11 @@ namespace Alterex.Droid
                     Picasso.With(this).Load(practiceModel.imageData)
                         .Into(imgPhoto, () =>
                         {
+                            Utils.hideProgress();
                         }
                     , (e) =>
                     {
+                        Utils.hideProgress();
                     });
                 }
                 else if (practiceModel.isLinkImageData() == PracticeImageDataType.Base64)

@@ -46,6 +46,12 @@ namespace Alterex.Droid
         readonly int REQ_CODE_ADD_GOAL = 101;
         readonly int REQ_CODE_UPDATE_GOAL = 102;
 
+        // The system re-creates a restored fragment through this constructor; its host is then
+        // the activity it is attached to.
+        public GoalsFragment()
+        {
+        }
+
         public GoalsFragment(BaseActivity context)
         {
             this.context = context;
@@ -54,6 +60,7 @@ namespace Alterex.Droid
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            context = context ?? (BaseActivity)Activity;
         }
 
         public override View OnCreateView(LayoutInflater inflater,

@@ -19,6 +19,12 @@ namespace Alterex.Droid
         public TabActivity context;
         HomeDataModel dataModel;
 
+        // The system re-creates a restored fragment through this constructor; its host is then
+        // the activity it is attached to.
+        public HomeFragment()
+        {
+        }
+
         public HomeFragment(TabActivity context)
         {
             this.context = context;
@@ -27,6 +33,7 @@ namespace Alterex.Droid
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            context = context ?? (TabActivity)Activity;
 
         }
 
@@ -508,11 +515,9 @@ namespace Alterex.Droid
             if (ymdModelList == null)
                 return;
             
-            // After sorting, the i-th day with data goes into the i-th column and overwrites that
-            // column's label. The columns therefore follow the days that have data, not fixed
-            // weekdays: with practices on only two days, those two days fill columns one and two
-            // and the other five keep their dates from DatesInWeek. More than seven entries would
-            // run past the column list.
+            // GetHomeDataYmdModelInOneWeekOf gives all seven days of the week from Sunday, days
+            // without practices included, so after sorting the i-th entry is the i-th column's
+            // day. More than seven entries would run past the column list.
             var sortedYmdList = ymdModelList.OrderBy(x => x.getDate()).ToList();
             
             for(var i=0; i< sortedYmdList.Count; i++)

@@ -315,14 +315,17 @@ namespace Alterex.Droid
                             return;
                         }
                         // Empty time fields fall back to "0", so entering only seconds still
-                        // parses; int.Parse is still reached for non-empty text that is not a
-                        // number.
+                        // parses; text that is not a number, or too large for an int, is refused.
                         var min = GlobalDroid.isValidString(tvMins.Text) ? tvMins.Text : "0";
                         var sec = GlobalDroid.isValidString(tvSecs.Text) ? tvSecs.Text : "0";
                         var msec = GlobalDroid.isValidString(tvMSecs.Text) ? tvMSecs.Text : "0";
                         // The hundredths field is multiplied by 10 before conversion, so an entry
                         // of 1 min, 5 sec, 23 passes 1, 5 and 230 to timeSecsFrom.
-                        var time = GlobalDroid.timeSecsFrom(int.Parse(min), int.Parse(sec), int.Parse(msec)*10);
+                        if (!int.TryParse(min, out var mins) || !int.TryParse(sec, out var secs) || !int.TryParse(msec, out var msecs)) {
+                            Toast.MakeText(this, NLString.curLang.EnterCorrectData, ToastLength.Short).Show();
+                            return;
+                        }
+                        var time = GlobalDroid.timeSecsFrom(mins, secs, msecs*10);
 
                         // EventNameList was built from the same course filter that
                         // isValidAllFields uses, so a position that passed validation indexes this

@@ -33,6 +33,12 @@ namespace Alterex.Droid
 
         RecyclerView recList;
         PracticeSourceAdapter adapter;
+        // The system re-creates a restored fragment through this constructor; its host is then
+        // the activity it is attached to.
+        public PracticeFragment()
+        {
+        }
+
         public PracticeFragment(TabActivity context)
         {
             this.context = context;
@@ -40,6 +46,7 @@ namespace Alterex.Droid
         public override void OnCreate(Android.OS.Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            context = context ?? (TabActivity)Activity;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)

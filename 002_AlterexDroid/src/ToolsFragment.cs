@@ -9,6 +9,12 @@ namespace Alterex.Droid
         public TabActivity context;
         TextView lblTools, lblComingSoon;
 
+        // The system re-creates a restored fragment through this constructor; its host is then
+        // the activity it is attached to.
+        public ToolsFragment()
+        {
+        }
+
         public ToolsFragment(TabActivity context)
         {
             this.context = context;

@@ -74,6 +74,8 @@ namespace Alterex.Droid
             var intent = new Intent ();
             intent.SetAction (Intent.ActionSend);
             intent.PutExtra (Intent.ExtraText, uri.Path);
+            intent.SetType ("*/*");
+            intent.PutExtra (Intent.ExtraStream, AndroidX.Core.Content.FileProvider.GetUriForFile(act, Application.Context.PackageName+ ".fileprovider", new File (uri.Path)));
             intent.AddFlags (ActivityFlags.GrantReadUriPermission);
             act.StartActivity (Intent.CreateChooser (intent, title));
         }
@@ -221,11 +223,11 @@ namespace Alterex.Droid
                 if (cropOutputFile != null) {
                     strCropedFilePath = cropOutputFile.AbsolutePath;
                     Android.Content.Intent intent = new Android.Content.Intent ("com.android.camera.action.CROP");
-                    intent.SetDataAndType(AndroidX.Core.Content.FileProvider.GetUriForFile(activity, Application.Context.PackageName+ ".fileprovider", cropOutputFile), TYPE_IMAGE);
-                    intent.SetFlags(ActivityFlags.GrantReadUriPermission);
-                    intent.SetFlags(ActivityFlags.GrantWriteUriPermission);
+                    intent.SetDataAndType(AndroidX.Core.Content.FileProvider.GetUriForFile(activity, Application.Context.PackageName+ ".fileprovider", new File (mSelectedFile)), TYPE_IMAGE);
                     intent.SetFlags(ActivityFlags.NewTask);
                     intent.SetFlags(ActivityFlags.NewDocument);
+                    intent.AddFlags(ActivityFlags.GrantReadUriPermission);
+                    intent.AddFlags(ActivityFlags.GrantWriteUriPermission);
                     intent.PutExtra("scale",true);
                     intent.PutExtra ("output", AndroidX.Core.Content.FileProvider.GetUriForFile(activity, Application.Context.PackageName+ ".fileprovider", cropOutputFile));
 
@@ -323,7 +325,9 @@ namespace Alterex.Droid
                 }
 
                 cursor.MoveToFirst();
-                return cursor.GetString(column_index);
+                var path = cursor.GetString(column_index);
+                cursor.Close();
+                return path;
             }
             else
             {
@@ -472,7 +476,7 @@ namespace Alterex.Droid
 
         public static Android.Net.Uri getOutputMediaFileUri(int type, Activity activity)
         {
-            return Android.Net.Uri.FromFile(Utils.getOutputMediaFileCamera(type, activity));
+            return AndroidX.Core.Content.FileProvider.GetUriForFile(activity, Application.Context.PackageName+ ".fileprovider", Utils.getOutputMediaFileCamera(type, activity));
         }
 
         public static Java.IO.File getOutputMediaFileCamera (int type, Activity activity)

@@ -104,7 +104,13 @@ namespace Android.App
 
         public void Show() => Device.Current.Dialogs.Add(this);
 
-        public void Dismiss() => Device.Current.Dialogs.Remove(this);
+        public event EventHandler DismissEvent;
+
+        public void Dismiss()
+        {
+            Device.Current.Dialogs.Remove(this);
+            DismissEvent?.Invoke(this, EventArgs.Empty);
+        }
 
         public void Cancel() => Dismiss();
 

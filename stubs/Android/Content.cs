@@ -164,6 +164,7 @@ namespace Android.Content
         public const string ActionChooser = "android.intent.action.CHOOSER";
         public const string CategoryOpenable = "android.intent.category.OPENABLE";
         public const string ExtraText = "android.intent.extra.TEXT";
+        public const string ExtraStream = "android.intent.extra.STREAM";
 
         readonly Dictionary<string, object> extras = new Dictionary<string, object>();
 

@@ -115,7 +115,8 @@ namespace Alterex.Tests
             Assert.Contains("-- toast: Enter date", phone.Do("type tv_secs 31", "tap tv_btn_add"));
             Assert.Contains("-- dialog: date picker", phone.Do("tap tv_date"));
             Assert.Contains("-- toast: Enter correct data.", phone.Do("date 2026-03-01", "type tv_secs 312", "tap tv_btn_add"));
-            phone.Do("type tv_secs 31", "type tv_m_secs 5", "tap tv_btn_add");
+            Assert.Contains("-- toast: Enter correct data.", phone.Do("type tv_secs 31", "type tv_mins 99999999999", "tap tv_btn_add"));
+            phone.Do("type tv_mins", "type tv_m_secs 5", "tap tv_btn_add");
             Assert.Contains("-- toast: Enter time", phone.Do("tap ll_plus_btn", "select sp_event 0", "tap tv_date", "date 2026-04-01", "tap tv_btn_add"));
             var list = phone.Do("type tv_secs 29", "type tv_m_secs 90", "tap tv_btn_add", "tap ll_plus_btn", "tap tv_date", "date 2026-05-01", "type tv_secs 33", "tap tv_btn_add");
             Phone.Shows(list, "tv_event_name \"50 Free\"", "tv_time \"00:29.90\"", "tv_event_date \"04/01/2026\"");

@@ -75,7 +75,8 @@ namespace Alterex.Tests
             Assert.Contains("-- toast: No Set", phone.Do("tap tvDate", "date 2026-03-02", "tap btnSave"));
             Assert.Contains("-- toast: Enter repetitions number", phone.Do("type etMin 1", "tap btnAdd"));
             Assert.Contains("-- toast: Enter interval", phone.Do("type etRep 4", "type etMin", "tap btnAdd"));
-            phone.Do("type etTime 06:30", "select spCourse 1", "type etMin 1", "select spDistance 1", "select spEnergyZone 1", "type etDesc kick", "tap btnAdd");
+            Assert.Contains("-- toast: Enter correct data.", phone.Do("type etRep 99999999999", "type etMin 1", "tap btnAdd"));
+            phone.Do("type etRep 4", "type etTime 06:30", "select spCourse 1", "type etMin 1", "select spDistance 1", "select spEnergyZone 1", "type etDesc kick", "tap btnAdd");
             var sets = phone.Do("type etRep 2", "type etSec 50", "select spEnergyZone 4", "tap btnAdd");
             Phone.Shows(sets, "etRep (reps)", "tvLapInterval \"04:00\"", "tvLapDesc \"kick\"", "tvLapInterval \"01:40\"", "tvLapEnergyZone \"Sp1\"");
 
@@ -128,19 +129,38 @@ namespace Alterex.Tests
             Assert.Equal(2, phone.Db.Get_PracticeLapModelList(copy.practice_id).Count);
         }
 
-        [Fact]
-        public void PracticePhotoInBase64_OpensTheZoom()
+        /// <summary>
+        /// A PNG header of a 3 x 2 image.
+        /// </summary>
+        static byte[] Png()
         {
-            var phone = new Phone();
             var png = new byte[24];
             new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }.CopyTo(png, 0);
             png[19] = 3;
             png[23] = 2;
-            Seed(phone.Db, true, Convert.ToBase64String(png));
+            return png;
+        }
+
+        [Fact]
+        public void PracticePhotoInBase64_OpensTheZoom()
+        {
+            var phone = new Phone();
+            Seed(phone.Db, true, Convert.ToBase64String(Png()));
             Assert.Contains("ImageView imgPhoto [3x2]", phone.Do("start TabActivity", "tap rl_tab3", "tap llRowBack#0"));
             var zoom = phone.Do("tap imgPhoto");
             Phone.Shows(zoom, "== PhotoZoomActivity ==", "ImageView imgPhoto [3x2]");
             Assert.StartsWith("== FinishActivity ==", phone.Do("tap btnClose"));
+        }
+
+        [Fact]
+        public async Task PracticePhotoLink_LoadsAndHidesTheProgress()
+        {
+            LocalServer.EnsureStarted();
+            var phone = new Phone();
+            Seed(phone.Db, true, (await API.UploadPracticeImage(Png())).image_link);
+            var finish = phone.Do("start TabActivity", "tap rl_tab3", "tap llRowBack#0");
+            Assert.Contains("ImageView imgPhoto [3x2]", finish);
+            Assert.DoesNotContain("-- progress:", finish);
         }
 
         [Fact]

@@ -30,6 +30,7 @@ namespace Alterex.Tests
             Assert.Contains("-- toast: Enter date", phone.Do("type tv_secs 30", "tap tv_btn_add"));
             Assert.Contains("-- toast: Enter time", phone.Do("tap tv_date", "date 2026-08-01", "type tv_secs", "tap tv_btn_add"));
             Assert.Contains("-- toast: Enter correct data.", phone.Do("type tv_secs 300", "tap tv_btn_add"));
+            Assert.Contains("-- toast: Enter correct data.", phone.Do("type tv_secs 30", "type tv_mins 99999999999", "tap tv_btn_add"));
             Assert.Empty(phone.Db.GetAllGoalList());
         }
 
