@@ -1,4 +1,4 @@
-// Stand-in for the app's server, written from the calls of 001_Alterex/src/API.cs: form posts
+// Stand-in for the app's server, written from the calls of Alterex/src/API.cs: form posts
 // (and multipart uploads) under /api/, replies in the shapes of User.cs serialized with
 // Newtonsoft (the models have public fields), everything kept in memory in a Store.
 using System;
