@@ -75,8 +75,7 @@ namespace Alterex
                 var resultString = await result.Content.ReadAsStringAsync();
                 // DeserializeObject returns null for an empty body, so callers can receive null as
                 // well as a response with success false.
-                var MayDazzle = JsonConvert.DeserializeObject<GeoCodeResponse>(resultString);
-                return MayDazzle; 
+                return JsonConvert.DeserializeObject<GeoCodeResponse>(resultString);
             }
             catch (Exception)
             {
