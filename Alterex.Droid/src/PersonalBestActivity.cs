@@ -142,7 +142,7 @@ namespace Alterex.Droid
             tvTeamName.Text = GlobalDroid.isValidString(GLocalDroid.TeamName) ? GLocalDroid.TeamName : NLString.curLang.NoTeam;
             // Order of preference: a cached bitmap, then the user's image URL via Picasso, else
             // none; isTookProfileImage records whether a picture exists.
-            var url = ((Application as MyApp) as MyApp).curUser.image;
+            var url = (Application as MyApp).curUser.image;
             if (myApp.profileImage != null) {
                 this.imgProfile.SetImageBitmap(myApp.profileImage);
                 myApp.isTookProfileImage = true;
@@ -334,9 +334,9 @@ namespace Alterex.Droid
                         // selDate is only set by the date picker, and the date check in
                         // isValidAllFields looks at tvDate.Text, so the picker must be what fills
                         // that text.
-                        Event goal = new Event(selDate, time, eventName, (Application as MyApp).courseTypeList[selCourseIndex].CourseTypeLookupId);
+                        Event best = new Event(selDate, time, eventName, (Application as MyApp).courseTypeList[selCourseIndex].CourseTypeLookupId);
 
-                        if (!((Application as MyApp).conn.Insert_Event(goal))) {
+                        if (!((Application as MyApp).conn.Insert_Event(best))) {
                             Toast.MakeText(this, NLString.curLang.FailedToAddEvent, ToastLength.Short).Show();
                         } else {
                             loading();
@@ -402,7 +402,7 @@ namespace Alterex.Droid
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
             BestListholder view = holder as BestListholder;
-            var team = data[position];
+            var evt = data[position];
 
             var oddRow = position % 2;
             // Rows alternate between two shades by even and odd position.
@@ -413,9 +413,9 @@ namespace Alterex.Droid
             view.llRowBests.Click -= Row_Click;
             view.llRowBests.Click += Row_Click; 
 
-            view.tvEventDate.Text = team.Date.ToString("MM/dd/yyyy");
-            view.tvEventTime.Text = GlobalDroid.timeStringfrom(team.Time, TimeFormatForPractice.MinSecMSecs);
-            view.tvEventName.Text = team.Type;
+            view.tvEventDate.Text = evt.Date.ToString("MM/dd/yyyy");
+            view.tvEventTime.Text = GlobalDroid.timeStringfrom(evt.Time, TimeFormatForPractice.MinSecMSecs);
+            view.tvEventName.Text = evt.Type;
         }
         void Row_Click(object sender, EventArgs e)
         {
