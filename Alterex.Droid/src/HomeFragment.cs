@@ -135,16 +135,16 @@ namespace Alterex.Droid
             imgProfile.Click += ImgProfile_Click;
 
             rlCourseSCY.Click += (object sender, EventArgs e) => {
-                setCourseTag(0);
+                setCourseTag((int)CourseType.SCY);
             };
 
             rlCourseSCM.Click += (object sender, EventArgs e) => {
-                setCourseTag(1);
+                setCourseTag((int)CourseType.SCM);
             };
 
 
             rlCourseLCM.Click += (object sender, EventArgs e) => {
-                setCourseTag(2);
+                setCourseTag((int)CourseType.LCM);
             };
 
             rlWeekly.Click += (object sender, EventArgs e) => {
@@ -164,7 +164,7 @@ namespace Alterex.Droid
             // Order matters here: both tag setters end by calling setDistanceView, which returns
             // at once because dataModel is still null; the distances are shown only once the load
             // below runs.
-            setCourseTag(0);
+            setCourseTag((int)CourseType.SCY);
             setPeriodicTags(0);
 
             // The home data is loaded once per view creation; switching course or period
@@ -288,7 +288,7 @@ namespace Alterex.Droid
                     tvCourseList[i].SetTextColor(Color.White);
                     // The two outer tabs use shaped drawables; the middle tab uses a plain fill
                     // color.
-                    if (i == 0)
+                    if (i == (int)CourseType.SCY)
                     {
                         try
                         {
@@ -299,7 +299,7 @@ namespace Alterex.Droid
                             rlCourseList[i].Background = context.GetDrawable(Resource.Drawable.tab_scy_select);
                         }
                     }
-                    else if (i == 2)
+                    else if (i == (int)CourseType.LCM)
                     {
                         try
                         {
@@ -319,7 +319,7 @@ namespace Alterex.Droid
                 else
                 {
                     tvCourseList[i].SetTextColor(Color.ParseColor("#034D75"));
-                    if (i == 0)
+                    if (i == (int)CourseType.SCY)
                     {
                         try
                         {
@@ -330,7 +330,7 @@ namespace Alterex.Droid
                             rlCourseList[i].Background = context.GetDrawable(Resource.Drawable.tab_scy);
                         }
                     }
-                    else if (i == 2)
+                    else if (i == (int)CourseType.LCM)
                     {
                         try
                         {
@@ -450,10 +450,10 @@ namespace Alterex.Droid
             var disThisMonth = this.dataModel.distanceList.Find(x => x.courseTypeId == curCourse.CourseTypeLookupId && x.dateMode == HomeDateMode.ThisMonth);
             var disLastMonth = this.dataModel.distanceList.Find(x => x.courseTypeId == curCourse.CourseTypeLookupId && x.dateMode == HomeDateMode.LastMonth);
 
-            var thisWeek = (float)0;
-            var lastWeek = (float)0;
-            var thisMonth = (float)0;
-            var lastMonth = (float)0;
+            var thisWeek = 0f;
+            var lastWeek = 0f;
+            var thisMonth = 0f;
+            var lastMonth = 0f;
 
 
             if (disThisWeek != null)

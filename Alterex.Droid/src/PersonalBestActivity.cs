@@ -121,7 +121,7 @@ namespace Alterex.Droid
             rlCourseList = new List<RelativeLayout>() { rlCourseSCY, rlCourseSCM, rlCourseLCM };
             // Index 0 selects the first tab and also triggers the first load, since setCourseTag
             // ends by calling loading().
-            setCourseTag(0);
+            setCourseTag((int)CourseType.SCY);
             loading();
         }
         int curCourseTypeID()

@@ -54,7 +54,7 @@ namespace Alterex.Droid
             vh.llRowBests.SetBackgroundColor((intResultRemainder == 0 ? Color.ParseColor("#164781") : Color.ParseColor("#0C3165")));
             // The position is stored on the view because one click handler serves every row; it is
             // read back in Row_Click to find the entry.
-            vh.llRowBests.Tag = (Java.Lang.Object)position;
+            vh.llRowBests.Tag = position;
             // Unsubscribing before subscribing keeps a recycled holder from stacking handlers, so
             // one tap raises didSelectRow once rather than once per rebind.
             vh.llRowBests.Click -= Row_Click;
