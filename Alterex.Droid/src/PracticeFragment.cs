@@ -20,7 +20,7 @@ namespace Alterex.Droid
 {
     /// <summary>
     /// This fragment is tied to the TabActivity passed in its constructor and uses that activity's
-    /// myApp for shared state. It has no parameterless constructor.
+    /// myApp for shared state.
     /// </summary>
     public class PracticeFragment : AndroidX.Fragment.App.Fragment
     {
@@ -157,9 +157,8 @@ namespace Alterex.Droid
 
         }
 
-        private void Adapter_DidSelectRow(object sender, PracticeBook e)
+        private void Adapter_DidSelectRow(object sender, PracticeBook book)
         {
-            var book = e;
             ObjToJson.parserToSerialize(book.model);
             var intent = new Intent(context, typeof(PracticeSetTimeActivity));
             // The chosen practice's model is handed over through the shared app object, which the
